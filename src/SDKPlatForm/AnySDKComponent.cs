@@ -71,6 +71,7 @@ namespace SDKPlatForm
                     GameYAP.getInstance().setListener(AnySdkCallBack, "YAPExternalCall");           //设置支付SDK回调事件
                     GameShare.getInstance().setListener(AnySdkCallBack, "ShareExternalCall");       // 分享SDK
                     GameSocial.getInstance().setListener(AnySdkCallBack, "SocialExternalCall");
+                    GameAnalytics.getInstance().setListener(AnySdkCallBack, "AnalyticsExternalCall");
                 }
             }
         }
@@ -818,6 +819,7 @@ namespace SDKPlatForm
 
         private void getProductDetails(System.Object arg)
         {
+            GameYAP.getInstance().callFuncWithParam("getProductDetails", new GameParam(arg.ToString()), "");
         }
 
         private void OnFinishTranscationById(System.Object arg)
@@ -833,6 +835,7 @@ namespace SDKPlatForm
 
         private void OnGetSkuDetails(System.Object arg)
         {
+            GameYAP.getInstance().callFuncWithParam("getSkuDetails", new GameParam(arg.ToString()), "");
         }
 
 

@@ -20,9 +20,9 @@ namespace SDKPlugins
         public string GetNetAnalysisPackageName()
         {
             string strNetAnalysisPackageName = "";
-            if(GameConfig.dictParams.ContainsKey(GameStatisticsPlatform.Platform_NetAnalysisSdk))
+            if(SDKConfig.dictParams.ContainsKey(GameStatisticsPlatform.Platform_NetAnalysisSdk))
             {
-                strNetAnalysisPackageName = GameConfig.dictParams[GameStatisticsPlatform.Platform_NetAnalysisSdk];
+                strNetAnalysisPackageName = SDKConfig.dictParams[GameStatisticsPlatform.Platform_NetAnalysisSdk];
             }
             else
             {

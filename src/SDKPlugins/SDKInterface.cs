@@ -93,7 +93,7 @@ namespace SDKPlugins
         /// <param name="arg">Argument.</param>
         public void IsGameIAPSupport(object arg)
         {
-
+            SDKBridge.bIsGameIAPSupport = game.GameYAP.getInstance().isFunctionSupported(arg.ToString());
         }
 
         // 获取网络监测包名

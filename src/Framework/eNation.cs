@@ -1,0 +1,7 @@
+public enum eNation
+{
+    Nation_CN,
+    JP,
+    OVERSEA,
+    PIS
+}

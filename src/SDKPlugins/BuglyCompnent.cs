@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace SDKPlugins
+{
+    class BuglyCompnent : MonoBehaviour
+    {
+    }
+}
