@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 
 namespace TcpServer
 {
@@ -26,7 +27,7 @@ namespace TcpServer
         public void Start()
         {
             listener.Start();
-            Accept();
+            _ = Accept();
         }
 
         public void Stop()
@@ -45,14 +46,14 @@ namespace TcpServer
             tcpClient.GetStream().Write(datagram, 0, datagram.Length);
         }
 
-        private async void Accept()
+        private async Task Accept()
         {
             while (true)
             {
                 TcpClient tcpClient;
                 try
                 {
-                    tcpClient = await listener.AcceptTcpClientAsync();
+                    tcpClient = await listener.AcceptTcpClientAsync().ConfigureAwait(false);
                 }
                 catch (Exception)
                 {
@@ -63,16 +64,16 @@ namespace TcpServer
                 lock (clients)
                     clients.Add(client);
                 ClientConnected?.Invoke(this, new TcpClientConnectedEventArgs(tcpClient));
-                Receive(client);
+                _ = Receive(client);
             }
         }
 
-        private async void Receive(TcpClientState client)
+        private async Task Receive(TcpClientState client)
         {
             try
             {
                 int count;
-                while ((count = await client.NetworkStream.ReadAsync(client.Buffer, 0, client.Buffer.Length)) > 0)
+                while ((count = await client.NetworkStream.ReadAsync(client.Buffer, 0, client.Buffer.Length).ConfigureAwait(false)) > 0)
                 {
                     byte[] data = new byte[count];
                     Array.Copy(client.Buffer, data, count);
