@@ -57,25 +57,25 @@ public class PocoManager : MonoBehaviour
         JsonData args = request.ContainsKey("params") ? request["params"] : null;
         string method = (string)request["method"];
 
-        Dictionary<string, object> response = new Dictionary<string, object>();
-        response["jsonrpc"] = "2.0";
-        response["id"] = request["id"];
+        string member = "result";
+        object result;
         switch (method)
         {
             case "Dump":
                 bool onlyVisibleNode = args == null || args.Count == 0 || (bool)args[0];
-                response["result"] = dumper.dumpHierarchy(onlyVisibleNode);
+                result = dumper.dumpHierarchy(onlyVisibleNode);
                 break;
             case "GetScreenSize":
-                response["result"] = dumper.getPortSize();
+                result = dumper.getPortSize();
                 break;
             default:
                 Dictionary<string, object> error = new Dictionary<string, object>();
                 error["code"] = -32601;
                 error["message"] = "Method not found: " + method;
-                response["error"] = error;
+                member = "error";
+                result = error;
                 break;
         }
-        return JsonMapper.ToJson(response);
+        return "{\"jsonrpc\": \"2.0\", \"id\": " + request["id"].ToJson() + ", \"" + member + "\": " + JsonMapper.ToJson(result) + "}";
     }
 }

@@ -101,15 +101,15 @@ namespace gcloud_voice
         private const int SUCC = (int)GCloudVoiceErr.GCLOUD_VOICE_SUCC;
 
         /// <summary>
-        /// Delivers the completions queued before this call, the play completion unless paused.
+        /// Delivers what was queued before this call; a play started earlier ends unless paused.
         /// </summary>
         public int Poll()
         {
+            Action done = paused ? null : playDone;
             for (int count = completions.Count; count > 0; count--)
                 completions.Dequeue()();
-            if (playDone != null && !paused)
+            if (done != null && done == playDone)
             {
-                Action done = playDone;
                 playDone = null;
                 done();
             }
