@@ -91,7 +91,7 @@ namespace gcloud_voice
         // Host side: the voice server's store of uploaded recordings.
         public readonly Dictionary<string, byte[]> uploads = new Dictionary<string, byte[]>();
         public readonly HashSet<string> rooms = new HashSet<string>();
-        public bool paused;
+        private bool paused;
 
         private readonly Queue<Action> completions = new Queue<Action>();
         private GCloudVoiceMode mode;
