@@ -215,18 +215,18 @@ namespace gcloud_voice
 
         public int SpeechToText(string fileID, int msTimeout, int language)
         {
-            if (!uploads.ContainsKey(fileID))
+            if (!uploads.TryGetValue(fileID, out byte[] data))
                 return (int)GCloudVoiceErr.GCLOUD_VOICE_PARAM_INVALID;
-            string text = Encoding.UTF8.GetString(uploads[fileID]);
+            string text = Encoding.UTF8.GetString(data);
             completions.Enqueue(() => OnSpeechToText?.Invoke(GCloudVoiceCompleteCode.GV_ON_STT_SUCC, fileID, text));
             return SUCC;
         }
 
         public int SpeechTranslate(string fileID, SpeechLanguageType srcLang, SpeechLanguageType targetLang, int transType, int msTimeout)
         {
-            if (!uploads.ContainsKey(fileID))
+            if (!uploads.TryGetValue(fileID, out byte[] data))
                 return (int)GCloudVoiceErr.GCLOUD_VOICE_PARAM_INVALID;
-            string text = Encoding.UTF8.GetString(uploads[fileID]);
+            string text = Encoding.UTF8.GetString(data);
             completions.Enqueue(() => OnSpeechTranslate?.Invoke(GCloudVoiceCompleteCode.GV_ON_TRANSLATE_SUCC, text, text, "", 0));
             return SUCC;
         }
@@ -260,8 +260,9 @@ namespace gcloud_voice
 
         public int JoinTeamRoom(string roomName, int msTimeout)
         {
-            if (InRealTime() != SUCC)
-                return InRealTime();
+            int code = InRealTime();
+            if (code != SUCC)
+                return code;
             completions.Enqueue(() =>
             {
                 rooms.Add(roomName);
