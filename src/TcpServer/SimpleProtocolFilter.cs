@@ -1,4 +1,5 @@
 using System;
+using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -9,15 +10,17 @@ namespace TcpServer
     {
         private byte[] buf = new byte[0];
         private int HEADER_SIZE = 4;
+        // A declared length above this drops the buffer rather than waiting for the data.
+        private int MAX_MSG_SIZE = 16 * 1024 * 1024;
 
         private List<string> msgs = new List<string>();
         public void input(byte[] data)
         {
             
             buf = Combine(buf, data);
-            while (buf.Length > HEADER_SIZE) {
-                int msg_size = BitConverter.ToInt32(buf, 0);
-                if (msg_size < 0 || msg_size > int.MaxValue - HEADER_SIZE) {
+            while (buf.Length >= HEADER_SIZE) {
+                int msg_size = BinaryPrimitives.ReadInt32LittleEndian(buf);
+                if (msg_size < 0 || msg_size > MAX_MSG_SIZE) {
                     buf = new byte[0];
                     return;
                 }

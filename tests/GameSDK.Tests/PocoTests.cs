@@ -74,7 +74,7 @@ namespace GameSDK.Tests
         }
 
         [Fact]
-        public void TheFilterJoinsSplitMessagesSplitsJoinedOnesAndDropsANegativeLength()
+        public void TheFilterJoinsSplitMessagesSplitsJoinedOnesAndDropsANegativeOrOversizedLength()
         {
             SimpleProtocolFilter filter = new SimpleProtocolFilter();
             byte[] first = Framed("hello", 5);
@@ -84,6 +84,10 @@ namespace GameSDK.Tests
             Assert.Equal(new[] { "hello", "a", "bc" }, filter.swap_msgs());
 
             filter.input(Framed("junk", -1));
+            filter.input(Framed("ok", 2));
+            Assert.Equal(new[] { "ok" }, filter.swap_msgs());
+
+            filter.input(Framed("big", 32 * 1024 * 1024));
             filter.input(Framed("ok", 2));
             Assert.Equal(new[] { "ok" }, filter.swap_msgs());
         }
