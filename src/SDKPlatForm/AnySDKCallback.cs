@@ -146,7 +146,7 @@ namespace SDKPlatForm
                     break;
                 case (int)SDKPlatForm.OPPOAction.DarenCPSuccess:
                     Messenger.Broadcast<string>(GMsgID.kYAPOppoDarenCPSucceed, result);
-                    Messenger.Broadcast<string>(GMsgID.kOppoShowNtfErrorAction, result);
+                    Messenger.Broadcast<string>(GMsgID.kOppoShowNtfAction, result);
                     break;
                 case (int)SDKPlatForm.OPPOAction.DarenCPFail:
                     Messenger.Broadcast<string>(GMsgID.kYAPOppoDarenCPFail, result);

@@ -790,7 +790,7 @@ namespace SDKPlatForm
         public void getOrderId(System.Object pluginId)
         {
             string order = null;
-            // A null id asks the default plugin; the order found is not returned or stored.
+            // A null id asks the default plugin; the order found is stored in SDKBridge.strPayOrderID.
             if (pluginId == null)
             {
                 order = GameYAP.getInstance().getOrderId();
@@ -799,6 +799,7 @@ namespace SDKPlatForm
             {
                 order = GameYAP.getInstance().getOrderId(pluginId.ToString());
             }
+            SDKPlugins.SDKBridge.strPayOrderID = order;
 
         }
 

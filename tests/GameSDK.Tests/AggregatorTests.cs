@@ -180,6 +180,7 @@ namespace GameSDK.Tests
             GameAnalytics.getInstance().deliver(1, "a");
             GameYAP.getInstance().deliver((int)OPPOAction.InitSuccess, "y");
             GameYAP.getInstance().deliver(99, "z");
+            GameYAP.getInstance().deliver((int)OPPOAction.DarenCPSuccess, "d");
             GameShare.getInstance().deliver((int)ShareResultCode.kShareCancel, "s");
             GameShare.getInstance().deliver(99, "s2");
             GameSocial.getInstance().deliver((int)SocialResultCode.kSocialScores, "o");
@@ -187,6 +188,7 @@ namespace GameSDK.Tests
 
             Assert.Equal(new[] { "kSDKLoginSucceed:{\"t\":\"x\"}", "kSDKBindInfoNtf:bind", "kSDKAnalyticsLoginFail:a",
                 "kOppoActionLustenerResult:0,y", "kYAPOppoInitSucceed:y", "kOppoShowNtfAction:y", "kOppoActionLustenerResult:99,z", "kOppoShowNtfOrder:z",
+                "kOppoActionLustenerResult:2,d", "kYAPOppoDarenCPSucceed:d", "kOppoShowNtfAction:d",
                 "kSDKShareCancel:s", "kSDKShareFail:s2", "kSDKSocialFriendScore:o", "kSDKSocialReportScore:o2" }, Layer.Heard);
 
             AnySDKCallback callback = GameObject.Find("GameSDKComponent").GetComponent<AnySDKCallback>();
