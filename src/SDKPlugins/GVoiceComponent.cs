@@ -451,6 +451,12 @@ namespace SDKPlugins
                 if (iRet == m_quitRoomClearCode)
                 {
                     m_teamRoomId = "";
+                    // No quit callback follows, so a pending rejoin runs here.
+                    if (onQuitRoomAction != null)
+                    {
+                        onQuitRoomAction();
+                        onQuitRoomAction = null;
+                    }
                 }
             }
         }
