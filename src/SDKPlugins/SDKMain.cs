@@ -31,14 +31,14 @@ namespace SDKPlugins
         // 初始化Any SDK
         private void InitAnySDK()
         {
-            string strPocoConfigContent = GameUtils.ReadResourceText("sdkConfig");
-            JsonData jsonRoot = JsonMapper.ToObject(strPocoConfigContent);
+            string strSDKConfigContent = GameUtils.ReadResourceText("sdkConfig");
+            JsonData jsonRoot = JsonMapper.ToObject(strSDKConfigContent);
             // Looks up the ConfigAny entry for the current nation. If that entry or any of the
             // three keys is missing, the call throws and the remaining init steps never run.
-            JsonData jsonPocoConfig = jsonRoot["ConfigAny"][GameConfig.nation.ToString()];
-            string appKey = jsonPocoConfig["AppKey"].ToString();
-            string appSecret = jsonPocoConfig["AppSecret"].ToString();
-            string privatekey = jsonPocoConfig["PrivateKey"].ToString();
+            JsonData jsonAnyConfig = jsonRoot["ConfigAny"][GameConfig.nation.ToString()];
+            string appKey = jsonAnyConfig["AppKey"].ToString();
+            string appSecret = jsonAnyConfig["AppSecret"].ToString();
+            string privatekey = jsonAnyConfig["PrivateKey"].ToString();
 
             AnySDKComponent anysdk = GetSDKComponent<AnySDKComponent>();
             anysdk.appKey = appKey;
