@@ -33,7 +33,7 @@ namespace SDKPlugins
         /// <summary>
         /// Return code from QuitRoom after which the stored room id is cleared.
         /// </summary>
-        private const int m_quitRoomClearCode = 8193;
+        private const int m_quitRoomClearCode = (int)GCloudVoiceErr.GCLOUD_VOICE_ROOM_NOT_EXIST;
 
         private bool m_isRecording;
         private bool m_isPlayingRecord;
@@ -137,7 +137,7 @@ namespace SDKPlugins
                 // The message length limit is set only after the message key arrives.
                 ApplyMessageKey(() => {
                     // 设置录音阈值
-                    CheckResult("SetMaxMessageLength", voiceEngine.invoke((uint)2, (uint)m_maxMessageLength, 1, new uint[] { 1 }));
+                    CheckResult("SetMaxMessageLength", voiceEngine.invoke(2, (uint)m_maxMessageLength, 1, new uint[] { 1 }));
                 });
             }
         }
@@ -181,7 +181,7 @@ namespace SDKPlugins
             if (GameConfig.nation == eNation.PIS)
             {
                 // 设置为日服
-                voiceEngine.invoke((uint)9004, 1, 1, new uint[] { (uint)1 });
+                voiceEngine.invoke(9004, 1, 1, new uint[] { 1 });
                 if (SetMode(GCloudVoiceMode.Translation))
                 {
                     CheckResult("SpeechToText", voiceEngine.SpeechToText(fileid, 0, 6000));
@@ -335,8 +335,7 @@ namespace SDKPlugins
             {
                 // Downloads into the cache path, so a later PlayRecord with the same id finds the
                 // file locally.
-                int iRet = voiceEngine.DownloadRecordedFile(fileId, GetVoiceFilePath(fileId), m_downloadRecordedFileTimeOut);
-                CheckResult("DownloadFile", iRet);
+                CheckResult("DownloadFile", voiceEngine.DownloadRecordedFile(fileId, GetVoiceFilePath(fileId), m_downloadRecordedFileTimeOut));
             }
         }
 
@@ -405,16 +404,15 @@ namespace SDKPlugins
             string roomID = arg.ToString();
             // Clearing here drops any rejoin still pending from an earlier call.
             onQuitRoomAction = null;
-            string cacheRoomId = roomID;
             if (string.IsNullOrEmpty(m_teamRoomId))
             {
                 // 如果之前没有加入房间，直接加入指定房间
-                JoinRoom(cacheRoomId);
+                JoinRoom(roomID);
             }
             else
             {
                 // 否则退出之前房间后自动加入新房间
-                onQuitRoomAction = () => JoinRoom(cacheRoomId);
+                onQuitRoomAction = () => JoinRoom(roomID);
                 // The new room is joined from OnQuitRoomCompleteHandler, and only if the quit
                 // succeeds.
                 QuitRoom(null);
