@@ -293,8 +293,7 @@ namespace SDKPlatForm
             
             if (GameUser.getInstance().isFunctionSupported("getFacebookToken"))
             {
-                string FacebookToken = GameUser.getInstance().callStringFuncWithParam("getFacebookToken", null);
-                return FacebookToken;
+                return GameUser.getInstance().callStringFuncWithParam("getFacebookToken", null);
             }
             else
                 return "不支持getFacebookToken";
@@ -303,8 +302,7 @@ namespace SDKPlatForm
         {
             if (GameUser.getInstance().isFunctionSupported("getFbID"))
             {
-                string fid = GameUser.getInstance().callStringFuncWithParam("getFbID", null);
-                return fid;
+                return GameUser.getInstance().callStringFuncWithParam("getFbID", null);
             }
             return "not support getFbID";
         }
@@ -671,9 +669,8 @@ namespace SDKPlatForm
         {
             if (GameUser.getInstance().isFunctionSupported("submitGameEvent"))
             {
-                // ObjectToMap already returns this type; a null arg gives an empty map and the
-                // call still goes out.
-                Dictionary<string, string> dic = (Dictionary<string, string>)this.ObjectToMap(arg);
+                // A null arg gives an empty map, and the call still goes out.
+                Dictionary<string, string> dic = this.ObjectToMap(arg);
                 var param = new GameParam(dic);
                 LSLog.Log(LSLogTag.LOG_SDKCALL, "[SDKCALL][AnySDK]submitGameEvent" +param.getStrMapValue());
                 GameUser.getInstance().callFuncWithParam("submitGameEvent",param);
@@ -745,9 +742,7 @@ namespace SDKPlatForm
             bool unityReady = Convert.ToBoolean(parms[1].ToString());
             bool usedefpluginId = Convert.ToBoolean(parms[2].ToString());
 
-            System.Object objpr = parms[3];
-
-            Dictionary<string, string> data = ObjectToMap(objpr);
+            Dictionary<string, string> data = ObjectToMap(parms[3]);
 
             // AnysdK 支持的插件id
             List<string> pluginlist = GameYAP.getInstance().getPluginId();
@@ -805,8 +800,7 @@ namespace SDKPlatForm
 
         public string GetPayOrderID()
         {
-            string order = GameYAP.getInstance().getOrderId();
-            return order;
+            return GameYAP.getInstance().getOrderId();
         }
 
         //不论是音速支付中断后续操作，还是闪电支付先走 fun status=0 回调后走的操作参数。
@@ -848,8 +842,7 @@ namespace SDKPlatForm
         {
             if (GameUser.getInstance().isFunctionSupported("getToken"))
             {
-                string Token = GameUser.getInstance().callStringFuncWithParam("getToken", null);
-                return Token;
+                return GameUser.getInstance().callStringFuncWithParam("getToken", null);
             }
             else
             {

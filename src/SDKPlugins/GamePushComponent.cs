@@ -75,12 +75,8 @@ namespace SDKPlugins
         {
             if (anyValid)
             {
-                string funcname = "";
+                string funcname = "getRefreshToken";
 
-                {
-                    funcname = "getRefreshToken"; 
-                }
-                    
                 if (game.GamePush.getInstance().isFunctionSupported(funcname))
                 {
                     return game.GamePush.getInstance().callStringFuncWithParam(funcname, null);
@@ -100,8 +96,7 @@ namespace SDKPlugins
         /// <returns>标签状态  true:订阅； false：未订阅</returns>
         public bool GetTagState(string tagName)
         {
-            bool result = PlayerPrefs.GetInt("pushTag_" + tagName)==1;
-            return result;
+            return PlayerPrefs.GetInt("pushTag_" + tagName)==1;
         }
 
         /// <summary>

@@ -52,9 +52,7 @@ namespace TcpServer
 				// 大小端转换
 				System.Array.Reverse(headerBytes);
 			}
-			byte[] dataBytes = Combine(headerBytes, contentBytes);
-			
-			return dataBytes;
+			return Combine(headerBytes, contentBytes);
 		}
 
         private static byte[] Combine(byte[] first, byte[] second)
