@@ -448,13 +448,8 @@ namespace SDKPlugins
                 // 这里清空房间信息允许重复操作退出一直到成功为止
                 if (iRet == m_quitRoomClearCode)
                 {
-                    m_teamRoomId = "";
-                    // No quit callback follows, so a pending rejoin runs here.
-                    if (onQuitRoomAction != null)
-                    {
-                        onQuitRoomAction();
-                        onQuitRoomAction = null;
-                    }
+                    // No quit callback follows, so the quit completes here, pending rejoin included.
+                    OnQuitRoomCompleteHandler(GCloudVoiceCompleteCode.GV_ON_QUITROOM_SUCC, m_teamRoomId, 0);
                 }
             }
         }
